@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Deactivator : MonoBehaviour
+{
+    void Awake()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LedgeGrabBehaviour : MonoBehaviour
+{
+    public void BeginCantGrabForDuration()
+    {
+        StartCoroutine(Gameplay.instance.player.CantGrabForDuration());
+    }
+}
