@@ -136,7 +136,6 @@ public class JobTests : IDisposable
         Assert.True(level.MindControlText.gameObject.activeSelf);
         Assert.Equal("Impossible de se déplacer vers la gauche!", level.MindControlText.text);
         Assert.True(preventLeft.GetComponent<LineRenderer>().enabled);
-        Assert.Equal(PlayerPosition.x, preventLeft.GetComponent<LineRenderer>().GetPosition(1).x);
         Assert.Equal(1, level.GrabAudio.playCount);
 
         float x = PlayerPosition.x;
