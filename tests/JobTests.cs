@@ -174,6 +174,10 @@ public class JobTests : IDisposable
         Assert.False(level.Abilities.IsMovingAutoLeft || level.Abilities.IsMovingAutoRight);
         Assert.False(level.MindControlText.gameObject.activeSelf);
         Assert.All(level.Tongues.Take(2), t => Assert.Equal("Trigger_GoSleep", t.GetComponent<Animator>().lastTrigger));
+        Assert.False(level.Tongues[1].GetComponent<LineRenderer>().enabled);
+
+        Teleport(15f);
+        Assert.Equal("Trigger_GoWaking", level.Tongues[1].GetComponent<Animator>().lastTrigger);
     }
 
     [Fact]

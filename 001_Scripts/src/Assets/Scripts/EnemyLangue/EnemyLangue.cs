@@ -61,6 +61,7 @@ public class EnemyLangue : MonoBehaviour
     public void LancerAnimSleep()
     {
         anim.SetTrigger("Trigger_GoSleep");
+        isAwake = false;
     }
 
     private void OnTriggerEnter2D(Collider2D collision) {
@@ -118,6 +119,7 @@ public class EnemyLangue : MonoBehaviour
     {
         LancerAnimSleep();
         isAttachedToPlayer = false;
+        lr.enabled = false;
 
         if (typeLangue == GlobalParameters.TypeLangue.Nothing) isDeactivated = true;
     }
