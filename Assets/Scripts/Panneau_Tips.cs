@@ -1,6 +1,6 @@
 using UnityEngine;
 using TMPro;
-using global::LDtkUnity;
+using LDtkUnity;
 
 public class Panneau_Tips : MonoBehaviour, ILDtkImportedFields
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using global::LDtkUnity;
+using LDtkUnity;
 
 public class EnemyLangue : MonoBehaviour
 {
