@@ -77,15 +77,15 @@ public class EnemyLangue : MonoBehaviour
         switch (numGroup)
         {
             case 0:
-                foreach (var enemyD in EnemyLangues.instance.ListeLangueGroup0)
+                foreach (var langue in EnemyLangues.instance.ListeLangueGroup0)
                 {
-                    DetacheToPlayer(enemyD);
+                    DetacheToPlayer(langue);
                 }
                 break;
             case 1:
-                foreach (var e in EnemyLangues.instance.ListeLangueGroup1)
+                foreach (var langue in EnemyLangues.instance.ListeLangueGroup1)
                 {
-                    DetacheToPlayer(e);
+                    DetacheToPlayer(langue);
                 }
                 break;
         }
