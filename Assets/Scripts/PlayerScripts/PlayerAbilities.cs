@@ -110,8 +110,7 @@ public class PlayerAbilities : MonoBehaviour
 
     public bool DashComplete()
     {
-        bool complete = Time.time >= dashDuration + dashStartTime;
-        return complete;
+        return Time.time >= dashDuration + dashStartTime;
     }
 
     private IEnumerator DashCD()
